@@ -30,7 +30,7 @@ namespace MobiNote
             curLang = newLang;
             // Both branches must fill fontStyles before the loop below copies its keys into
             // cbStyle. setInterface also replaces the English captions with Russian ones.
-            if (curLang != MainForm.InterfaceLanguage.Ru)
+            if (curLang != MainForm.InterfaceLanguage.RU)
             {
                 this.fontStyles.Add("Regular", (byte)FontStyles.REGULAR);
                 this.fontStyles.Add("Bold", (byte)FontStyles.BOLD);

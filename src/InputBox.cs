@@ -129,7 +129,7 @@ namespace MobiNote
 			this.Font = newFont;
 			this.whatLabel.Font = newFont;
 			this.whatTextBox.Font = newFont;
-			if (curLang == MainForm.InterfaceLanguage.curLang_Russian)  miCancel.Text = "Отмена";
+			if (curLang == MainForm.InterfaceLanguage.RU)  miCancel.Text = "Отмена";
 			this.Text = caption.Trim();
 			this.whatLabel.Text = text.Trim();
 			DefaultValue = "";
@@ -144,7 +144,7 @@ namespace MobiNote
 				this.DialogResult = DialogResult.OK;
 				Close();
 			}
-			else MessageBox.Show(this.curLang == MainForm.InterfaceLanguage.curLang_Russian ? "Пустое значение не допустимо" : "Empty value is not accepted");
+			else MessageBox.Show(this.curLang == MainForm.InterfaceLanguage.RU ? "Пустое значение не допустимо" : "Empty value is not accepted");
 		}
 
 		private void miCancel_Click(object sender, System.EventArgs e)

@@ -140,7 +140,7 @@ namespace MobiNote
 		//	Application name
 		private static string appTitle = "MN";
 		//  Notes file name
-		private static string notesFileName = AppPath() + "\\notes.db";
+		private static string notesFileName = System.IO.Path.Combine(AppPath(), "notes.db");
 		//  Notes table name
 		private static string notesTableName = "notesTable";
 
@@ -204,7 +204,7 @@ namespace MobiNote
 
 		public string MD5Hash(string inputString)
 		{
-			MD5 mdEngine = MD5.Create();
+			MD5CryptoServiceProvider mdEngine = new MD5CryptoServiceProvider();
 			ASCIIEncoding ae = new ASCIIEncoding();
 			byte[] dataToHash = ae.GetBytes(inputString);
 			byte[] hashvalue = mdEngine.ComputeHash(dataToHash);
@@ -559,7 +559,7 @@ namespace MobiNote
 		/// <returns>Absolute path of executable</returns>
 		public static string AppPath()
 		{
-			string dllPath = Assembly.GetExecutingAssembly().GetName().CodeBase;
+			string dllPath = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath;
 			string folder = System.IO.Path.GetDirectoryName(dllPath);
 			folder = folder.Replace("file:\\", "");
 			return folder;

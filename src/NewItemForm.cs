@@ -53,7 +53,7 @@ namespace MobiNote {
         public string Category {
             set {
                 curCat = value.Trim();
-                this.Text = curLang == MainForm.InterfaceLanguage.Russian ? "Новая записка" : "New note [" + curCat + "]";
+                this.Text = curLang == MainForm.InterfaceLanguage.RU ? "Новая записка" : "New note [" + curCat + "]";
             }
         }
 
@@ -61,7 +61,7 @@ namespace MobiNote {
             InitializeComponent();
             // The Russian texts have to be set before createToolbar, because the toolbar copies
             // its tooltips from the menu item texts.
-            if (newLang == MainForm.InterfaceLanguage.Russian) {
+            if (newLang == MainForm.InterfaceLanguage.RU) {
                 setInterface();
             }
             createToolbar(false);
@@ -85,7 +85,7 @@ namespace MobiNote {
 
         public NewItemForm(MainForm main, string itemID, string theme, string fullText, bool _isProtected, MainForm.InterfaceLanguage newLang, Font newFont) {
             InitializeComponent();
-            if (newLang == MainForm.InterfaceLanguage.Russian) {
+            if (newLang == MainForm.InterfaceLanguage.RU) {
                 setInterface();
             }
             createToolbar(_isProtected);
@@ -111,10 +111,10 @@ namespace MobiNote {
             // The tooltip names the action the next tap will perform, not the current state.
             if (isSensible) {
                 if (isProtected) {
-                    tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.Russian ? "Снять защиту" : "Remove protection";
+                    tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.RU ? "Снять защиту" : "Remove protection";
                     return;
                 }
-                tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.Russian ? "Защитить" : "Protect";
+                tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.RU ? "Защитить" : "Protect";
             }
         }
 
@@ -238,7 +238,7 @@ namespace MobiNote {
             if (themeTextBox.Text.Trim().Length > 0) {
                 return true;
             }
-            MessageBox.Show(curLang == MainForm.InterfaceLanguage.Russian ? "Значение темы не может быть пустым" : "Theme value can't be empty");
+            MessageBox.Show(curLang == MainForm.InterfaceLanguage.RU ? "Значение темы не может быть пустым" : "Theme value can't be empty");
             return false;
         }
 
@@ -246,7 +246,7 @@ namespace MobiNote {
             // With no category chosen, the picker opens instead of saving, and the user must press
             // Save again.
             if (curCat.Trim() == "") {
-                MessageBox.Show(curLang == MainForm.InterfaceLanguage.Russian ? "Не выбрана категория" : "Select appropriate category first");
+                MessageBox.Show(curLang == MainForm.InterfaceLanguage.RU ? "Не выбрана категория" : "Select appropriate category first");
                 miChangeCat_Click(this, e);
                 return;
             }
@@ -264,10 +264,10 @@ namespace MobiNote {
                     this.Close();
                     return;
                 }
-                MessageBox.Show(curLang == MainForm.InterfaceLanguage.Russian ? "Не могу сохранить эту записку" : "Can't save this note");
+                MessageBox.Show(curLang == MainForm.InterfaceLanguage.RU ? "Не могу сохранить эту записку" : "Can't save this note");
                 return;
             }
-            MessageBox.Show(curLang == MainForm.InterfaceLanguage.Russian ? "Тема не должна быть пустой" : "Theme must not be empty");
+            MessageBox.Show(curLang == MainForm.InterfaceLanguage.RU ? "Тема не должна быть пустой" : "Theme must not be empty");
         }
 
         private void miCancel_Click(object sender, EventArgs e) {
@@ -290,10 +290,10 @@ namespace MobiNote {
             miProtectedNote.Checked = isProtected = !isProtected;
             if (isSensible) {
                 if (isProtected) {
-                    tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.Russian ? "Снять защиту" : "Remove protection";
+                    tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.RU ? "Снять защиту" : "Remove protection";
                     return;
                 }
-                tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.Russian ? "Защитить" : "Protect";
+                tbProtect.ToolTipText = curLang == MainForm.InterfaceLanguage.RU ? "Защитить" : "Protect";
             }
         }
 

@@ -113,21 +113,21 @@ namespace MobiNote
             InitializeComponent();
             curLang = newLang;
             curMode = mode;
-            miCancel.Text = (curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+            miCancel.Text = (curLang == MainForm.InterfaceLanguage.RU) ?
                             "Отмена" : "Cancel";
             if (curMode == FormMode.setPass)
             {
-                this.Text = (curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+                this.Text = (curLang == MainForm.InterfaceLanguage.RU) ?
                             "Новый пароль" : "New password";
                 passwordTextBox.PasswordChar = '\0';
             }
             else
             {
-                this.Text = (curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+                this.Text = (curLang == MainForm.InterfaceLanguage.RU) ?
                             "Пароль" : "Password";
             }
 
-            passwordLabel.Text = (curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+            passwordLabel.Text = (curLang == MainForm.InterfaceLanguage.RU) ?
                         "Введите пароль" : "Enter password";
 
             parental = parent;
@@ -167,7 +167,7 @@ namespace MobiNote
                         }
                         else
                         {
-                            MessageBox.Show((curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+                            MessageBox.Show((curLang == MainForm.InterfaceLanguage.RU) ?
                                             "Неверный пароль" : "Wrong password");
                         }
                         passwordTextBox.Text = "";
@@ -175,7 +175,7 @@ namespace MobiNote
                     }
                     else
                     {
-                        MessageBox.Show((curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+                        MessageBox.Show((curLang == MainForm.InterfaceLanguage.RU) ?
                                         "Выходим из программы" : "Exit programm");
                         Application.Exit();
                     }
@@ -188,7 +188,7 @@ namespace MobiNote
             }
             else
             {
-                MessageBox.Show((curLang == MainForm.InterfaceLanguage.RUSSIAN_LANGUAGE) ?
+                MessageBox.Show((curLang == MainForm.InterfaceLanguage.RU) ?
                                 "Не указан пароль" : "Empty password not allowed");
             }
         }

@@ -306,7 +306,7 @@ namespace MobiNote
             parental = parent;
 			curLang = newLang;
 			// Must run before the tooltips below, which copy the menu texts.
-			if (this.curLang == MainForm.InterfaceLanguage.curLang_Russian) setInterface();
+			if (this.curLang == MainForm.InterfaceLanguage.RU) setInterface();
 			if (isSensible)
 			{
 				// Indexes follow the Add order above; 1 and 5 are separators and get no tooltip.
@@ -407,8 +407,8 @@ namespace MobiNote
 
 		private void miNewCat_Click(object sender, System.EventArgs e)
 		{
-			string s = this.curLang == MainForm.InterfaceLanguage.curLang_Russian ? "Новая категория" : "New category";
-			string t = this.curLang == MainForm.InterfaceLanguage.curLang_Russian ? "Название категории" : "Category title";
+			string s = this.curLang == MainForm.InterfaceLanguage.RU ? "Новая категория" : "New category";
+			string t = this.curLang == MainForm.InterfaceLanguage.RU ? "Название категории" : "Category title";
 			InputBox cib = new InputBox(s, t, this.curLang, this.Font);
 			if (cib.ShowDialog() == DialogResult.OK)
 			{
@@ -433,8 +433,8 @@ namespace MobiNote
 		{
 			if (this.catsTreeView.Nodes.Count > 0)
 			{
-				string s = this.curLang == MainForm.InterfaceLanguage.curLang_Russian ? "Переименовать категорию" : "Rename category";
-				string t = this.curLang == MainForm.InterfaceLanguage.curLang_Russian ? "Новое название" : "New title";
+				string s = this.curLang == MainForm.InterfaceLanguage.RU ? "Переименовать категорию" : "Rename category";
+				string t = this.curLang == MainForm.InterfaceLanguage.RU ? "Новое название" : "New title";
 				InputBox cib = new InputBox(s, t, this.curLang, this.Font);
 				string curCat = this.catsTreeView.SelectedNode.Text;
 				cib.DefaultValue = curCat;

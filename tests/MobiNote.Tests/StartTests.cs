@@ -1,0 +1,43 @@
+using System.Data;
+using System.Data.SQLite;
+using Xunit;
+
+namespace MobiNote.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void Start_UpgradesTheDatabaseAndListsTheLastCategorysNotes()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Fresh("lastCat", "Work");
+                using (SQLiteConnection old = new SQLiteConnection("Data Source=" + Ui.DatabasePath))
+                {
+                    old.Open();
+                    SQLiteCommand command = old.CreateCommand();
+                    command.CommandText = "create table notesTable (id integer primary key autoincrement, date, theme text, fulltext text, category);" +
+                        "insert into notesTable (date, theme, category) values ('2011-07-16', 'plan', 'Work'), ('2011-07-16', 'milk', 'Home')";
+                    command.ExecuteNonQuery();
+                }
+
+                MainForm form = Ui.Start();
+                DataTable table = Ui.Get<DataTable>(form, "table");
+                Assert.Equal("MN [Work]", form.Text);
+                Assert.Single(table.Rows);
+                Assert.Equal("plan", table.Rows[0][0]);
+                Ui.Stop(form);
+
+                using (SQLiteConnection db = new SQLiteConnection("Data Source=" + Ui.DatabasePath))
+                {
+                    db.Open();
+                    SQLiteCommand command = db.CreateCommand();
+                    command.CommandText = "select count(*) from notesTable where dead is null and pwd is null";
+                    Assert.Equal(2L, command.ExecuteScalar());
+                    command.CommandText = "select count(*) from catTable";
+                    Assert.Equal(0L, command.ExecuteScalar());
+                }
+            });
+        }
+    }
+}

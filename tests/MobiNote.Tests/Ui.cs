@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MobiNote.Tests
+{
+    /// <summary>
+    /// Runs the program's forms on one UI thread, starts each test from a fresh database and
+    /// fresh settings, and reaches the forms' controls as the user does.
+    /// </summary>
+    static class Ui
+    {
+        public const string SettingsKey = @"Software\EvbeBex\MobiNote";
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        static Ui()
+        {
+            Thread thread = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        public static string DatabasePath
+        {
+            get { return Path.Combine(MainForm.AppPath(), "notes.db"); }
+        }
+
+        /// <summary>Runs the test's body on the UI thread.</summary>
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception e) { error = e; }
+                    finally { done.Set(); }
+                });
+                if (!done.Wait(TimeSpan.FromSeconds(90)))
+                    throw new TimeoutException("the UI thread is stuck in a dialog");
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error is TargetInvocationException ? error.InnerException : error).Throw();
+        }
+
+        /// <summary>No database, and only the given settings.</summary>
+        public static void Fresh(params object[] nameValuePairs)
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(SettingsKey, false);
+            File.Delete(DatabasePath);
+            for (int i = 0; i < nameValuePairs.Length; i += 2)
+                Registry.SetValue(@"HKEY_CURRENT_USER\" + SettingsKey, (string)nameValuePairs[i], nameValuePairs[i + 1]);
+        }
+
+        public static object Setting(string name)
+        {
+            return Registry.GetValue(@"HKEY_CURRENT_USER\" + SettingsKey, name, null);
+        }
+
+        /// <summary>Creates the main window as Program does and shows it.</summary>
+        public static MainForm Start()
+        {
+            MainForm form = new MainForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        /// <summary>Closes the window and its database connection.</summary>
+        public static void Stop(MainForm form)
+        {
+            Get<System.Data.SQLite.SQLiteConnection>(form, "currentConnection").Close();
+            form.Dispose();
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, Any).GetValue(owner);
+        }
+
+        public static void Call(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, Any).Invoke(owner, args);
+        }
+
+        public static void Click(object form, string menuItem)
+        {
+            Get<MenuItem>(form, menuItem).PerformClick();
+        }
+
+        public static void Tool(object form, string button, string toolBar = "toolBar")
+        {
+            ToolBar bar = Get<ToolBar>(form, toolBar);
+            Call(bar, "OnButtonClick", new ToolBarButtonClickEventArgs(Get<ToolBarButton>(form, button)));
+        }
+
+        public static void Key(Control control, Keys key)
+        {
+            Call(control, "OnKeyDown", new KeyEventArgs(key));
+            Call(control, "OnKeyUp", new KeyEventArgs(key));
+        }
+
+        public static void Type(object form, string textBox, string text)
+        {
+            Get<TextBox>(form, textBox).Text = text;
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs and message boxes that come up, one step for each in turn,
+    /// and keeps the texts of the message boxes.
+    /// </summary>
+    sealed class Dialogs : IDisposable
+    {
+        readonly Queue<Action<Form>> steps = new Queue<Action<Form>>();
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        public readonly List<string> Messages = new List<string>();
+        Form last;
+
+        public Dialogs()
+        {
+            timer.Interval = 50;
+            timer.Tick += Tick;
+            timer.Start();
+        }
+
+        public int Pending
+        {
+            get { return steps.Count; }
+        }
+
+        public Dialogs Then<T>(Action<T> step) where T : Form
+        {
+            steps.Enqueue(form => step((T)form));
+            return this;
+        }
+
+        /// <summary>The next one is a message box: its text is kept and it gets this answer.</summary>
+        public Dialogs Answer(DialogResult answer = DialogResult.OK)
+        {
+            return Then<Form>(form =>
+            {
+                Messages.Add(MessageText(form));
+                form.DialogResult = answer;
+            });
+        }
+
+        static string MessageText(Form form)
+        {
+            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return text == null ? form.Text : (string)text.GetValue(form);
+        }
+
+        void Tick(object sender, EventArgs e)
+        {
+            Form top = null;
+            foreach (Form form in Application.OpenForms)
+                if (form.Modal && form.Visible)
+                    top = form;
+            if (top == null || top == last)
+                return;
+            last = top;
+            if (steps.Count == 0)
+            {
+                Messages.Add("unexpected: " + MessageText(top));
+                top.DialogResult = DialogResult.Cancel;
+                return;
+            }
+            Action<Form> step = steps.Dequeue();
+            top.BeginInvoke(new Action(() => step(top)));
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}
