@@ -406,7 +406,7 @@ namespace MobiNote
 		//	Reads and sets up sort settings
 		private void ReadSortSettings()
 		{
-			int sortOrder = int.Parse(this.readRegValue("sortOrder", 0).ToString());
+			int sortOrder = int.Parse(this.readRegValue("SortOrder", 0).ToString());
 			int sortDesc = int.Parse(this.readRegValue("SortDesc", 1).ToString());
 			this.miSortByTheme.Checked = (sortOrder != 0);
 			this.miSortByDate.Checked = (sortOrder == 0);

@@ -84,6 +84,16 @@ namespace MobiNote.Tests
             form.Dispose();
         }
 
+        /// <summary>The themes the main list shows, top to bottom.</summary>
+        public static string[] Themes(MainForm form)
+        {
+            System.Data.DataTable table = Get<System.Data.DataTable>(form, "table");
+            string[] themes = new string[table.Rows.Count];
+            for (int i = 0; i < themes.Length; i++)
+                themes[i] = table.Rows[i][0].ToString();
+            return themes;
+        }
+
         public static T Get<T>(object owner, string field)
         {
             return (T)owner.GetType().GetField(field, Any).GetValue(owner);
