@@ -489,6 +489,8 @@ namespace MobiNote
 		private void FillTable()
 		{
 			this.dataView.Table = null;
+			//	Bound afresh below: Mono's DataGrid keeps an empty list's rows otherwise
+			this.dataGrid.DataSource = null;
 			if (this.table.Rows.Count > 0)
 				this.table.Clear();
 
@@ -498,6 +500,8 @@ namespace MobiNote
 
 			this.table.TableName = MainForm.notesTableName;
 			this.dataView.Table = table;
+			//	A list to read: no row for new notes
+			this.dataView.AllowNew = false;
 			this.dataGrid.DataSource = this.dataView;
 
 			Graphics grfc = dataGrid.CreateGraphics();
@@ -507,6 +511,8 @@ namespace MobiNote
 				DataGridTableStyle ts = new DataGridTableStyle();
 				dataGrid.TableStyles.Clear();
 				ts.MappingName = table.TableName;
+				//	The desktop grid edits cells; here they are only read
+				ts.ReadOnly = true;
 				for (int i = 0; i < table.Columns.Count; i++)
 				{
 					DataColumn dc = table.Columns[i];
@@ -1483,7 +1489,20 @@ namespace MobiNote
 			}
 		}
 
-		// Method handles key down event
+		// A key starts here, before the grid moves. Mono's DataGrid moves between cells on Left and
+		// Right, and marks the current cell changed on Down in the last row; in the list these keys
+		// step the category or wrap around
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			this.hasChanged = false;
+			if (this.dataGrid.ContainsFocus && (keyData == Keys.Left || keyData == Keys.Right ||
+				keyData == Keys.Down && this.dataGrid.CurrentRowIndex == this.table.Rows.Count - 1))
+				return true;
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		// Method handles the list's keys. Mono's DataGrid raises no KeyDown, so it is called on the
+		// form's KeyUp, once the grid has moved
 		private void dataGrid_KeyDown(object sender, KeyEventArgs e)
 		{
 			this.changeCatMode = (this.dataGrid.CurrentRowIndex == this.table.Rows.Count - 1 || this.dataGrid.CurrentRowIndex == 0);
@@ -2249,7 +2268,7 @@ namespace MobiNote
 			this.dataGrid.TabIndex = 1;
 			this.dataGrid.DoubleClick += new System.EventHandler(this.dataGrid_DoubleClick);
 			this.dataGrid.CurrentCellChanged += new System.EventHandler(this.dataGrid_CurrentCellChanged);
-			this.dataGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dataGrid_KeyDown);
+			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.dataGrid_KeyDown);
 			// 
 			// lockTimer
 			// 

@@ -47,8 +47,13 @@ namespace MobiNote.Tests
                     catch (Exception e) { error = e; }
                     finally { done.Set(); }
                 });
-                if (!done.Wait(TimeSpan.FromSeconds(90)))
-                    throw new TimeoutException("the UI thread is stuck in a dialog");
+                if (!done.Wait(TimeSpan.FromSeconds(30)))
+                {
+                    string open = "";
+                    foreach (Form form in Application.OpenForms)
+                        open += " [" + form.GetType().Name + ": " + Dialogs.MessageText(form) + "]";
+                    throw new TimeoutException("the UI thread is stuck in a dialog:" + open);
+                }
             }
             if (error != null)
                 ExceptionDispatchInfo.Capture(error is TargetInvocationException ? error.InnerException : error).Throw();
@@ -115,10 +120,24 @@ namespace MobiNote.Tests
             Call(bar, "OnButtonClick", new ToolBarButtonClickEventArgs(Get<ToolBarButton>(form, button)));
         }
 
+        /// <summary>
+        /// Presses a key in the control, or in the control inside it that has the focus, through
+        /// the steps the message loop takes with the key's messages.
+        /// </summary>
         public static void Key(Control control, Keys key)
         {
-            Call(control, "OnKeyDown", new KeyEventArgs(key));
-            Call(control, "OnKeyUp", new KeyEventArgs(key));
+            control.Focus();
+            Control target = control;
+            foreach (Control child in control.Controls)
+                if (child.Focused)
+                    target = child;
+            foreach (int message in new[] { 0x100, 0x101 })    // WM_KEYDOWN, WM_KEYUP
+            {
+                Message m = Message.Create(target.Handle, message, (IntPtr)key, IntPtr.Zero);
+                if (target.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed)
+                    Call(target, "WndProc", m);
+            }
+            Application.DoEvents();
         }
 
         public static void Type(object form, string textBox, string text)
@@ -137,6 +156,7 @@ namespace MobiNote.Tests
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         public readonly List<string> Messages = new List<string>();
         Form last;
+        ExceptionDispatchInfo failure;
 
         public Dialogs()
         {
@@ -166,7 +186,7 @@ namespace MobiNote.Tests
             });
         }
 
-        static string MessageText(Form form)
+        public static string MessageText(Form form)
         {
             FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             return text == null ? form.Text : (string)text.GetValue(form);
@@ -188,12 +208,23 @@ namespace MobiNote.Tests
                 return;
             }
             Action<Form> step = steps.Dequeue();
-            top.BeginInvoke(new Action(() => step(top)));
+            top.BeginInvoke(new Action(() =>
+            {
+                try { step(top); }
+                catch (Exception error)
+                {
+                    failure = failure ?? ExceptionDispatchInfo.Capture(error);
+                    top.DialogResult = DialogResult.Cancel;
+                }
+            }));
         }
 
+        /// <summary>Throws what failed in a step.</summary>
         public void Dispose()
         {
             timer.Dispose();
+            if (failure != null)
+                failure.Throw();
         }
     }
 }
