@@ -115,6 +115,7 @@ namespace MobiNote
             this.catsTreeView.Size = new System.Drawing.Size(240, 268);
             this.catsTreeView.TabIndex = 0;
             this.catsTreeView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.catsTreeView_KeyDown);
+            this.catsTreeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.catsTreeView_AfterSelect);
             // 
             // imageList
             // 
@@ -293,6 +294,7 @@ namespace MobiNote
 		#endregion
 
 		private string curCat = "";
+		private string selectedCat = "";
 		private List<string> allCats = new List<string>();
 		public SelectCatForm(MainForm parent, List<string> existingCats, MainForm.InterfaceLanguage newLang, Font newFont)
 		{
@@ -326,9 +328,9 @@ namespace MobiNote
 		{
 			get
 			{ 
-				// Returns an empty string when nothing is selected.
-				if (this.catsTreeView.SelectedNode != null && this.catsTreeView.SelectedNode.Text != null) return this.catsTreeView.SelectedNode.Text;
-				else return "";
+				// Returns an empty string when nothing is selected. Kept as the selection moves, since
+				// the tree's SelectedNode is not reliable once the dialog has closed.
+				return this.catsTreeView.Nodes.Count > 0 ? this.selectedCat : "";
 			}
 
 			set
@@ -349,6 +351,21 @@ namespace MobiNote
 				if (selNode != null) this.catsTreeView.SelectedNode = selNode;
 				else if (allCats.Count > 0) this.SelectedCategory = allCats[0];
 			}
+		}
+
+		private void catsTreeView_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		{
+			// Mono moves the selection before it raises KeyDown: hasChanged tells the key handler
+			// that this key has already moved it.
+			hasChanged = true;
+			this.selectedCat = e.Node.Text;
+		}
+
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			// A key starts here, before the tree moves.
+			hasChanged = false;
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private void miCancel_Click(object sender, System.EventArgs e)
