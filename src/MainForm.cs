@@ -907,6 +907,7 @@ namespace MobiNote
 				{
 					var notePasswdBox = new InputBox(curLang == InterfaceLanguage.RU ? "Пароль записки" : "Note's password",
 						curLang == InterfaceLanguage.RU ? "Введите пароль" : "Enter password:", curLang, this.Font);
+					notePasswdBox.MaskField();
 					if (notePasswdBox.ShowDialog() != DialogResult.OK ||
 						this.MD5Hash(notePasswdBox.WhatToSearch) != this.existingHash)
 					{
@@ -1132,6 +1133,7 @@ namespace MobiNote
 			{
 				var oldPasswordBox = new InputBox(curLang == InterfaceLanguage.RU ? "Пароль" : "Password",
 					curLang == InterfaceLanguage.RU ? "Текущий пароль" : "Current password:", curLang, this.Font);
+				oldPasswordBox.MaskField();
 				if (this.existingHash == "" ||
 					oldPasswordBox.ShowDialog() == DialogResult.OK &&
 					this.MD5Hash(oldPasswordBox.WhatToSearch) == this.existingHash)

@@ -141,7 +141,7 @@ namespace MobiNote
         {
             if (curMode == FormMode.getPass)
             {
-                Application.Exit();
+                Environment.Exit(0);
             }
             else
             {
@@ -177,7 +177,7 @@ namespace MobiNote
                     {
                         MessageBox.Show((curLang == MainForm.InterfaceLanguage.RU) ?
                                         "Выходим из программы" : "Exit programm");
-                        Application.Exit();
+                        Environment.Exit(0);
                     }
                 }
                 else
