@@ -381,6 +381,21 @@ namespace MobiNote
 			miActions.Text = miActionsText;
 
 			#endregion
+
+			if (this.isSensible)
+				this.setMainToolTips();
+		}
+
+		/// <summary>
+		/// Sets the main toolbar's tips to the menu texts of the current language
+		/// </summary>
+		private void setMainToolTips()
+		{
+			this.tbAdd.ToolTipText = this.miAddNoteText;
+			this.tbChangeCat.ToolTipText = this.miChangeCatText;
+			this.tbDel.ToolTipText = this.miDeleteNoteText;
+			this.tbOpen.ToolTipText = this.miOpenText;
+			this.tbRecBin.ToolTipText = this.miTrashText;
 		}
 
 		/// <summary>
@@ -656,11 +671,7 @@ namespace MobiNote
 				this.mainMenu.MenuItems[0].MenuItems.Remove(this.miRecycleBin);
 				this.mainMenu.MenuItems[0].MenuItems.Remove(this.miClose);
 
-				this.tbAdd.ToolTipText = this.miAddNoteText;
-				this.tbChangeCat.ToolTipText = this.miChangeCatText;
-				this.tbDel.ToolTipText = this.miDeleteNoteText;
-				this.tbOpen.ToolTipText = this.miOpenText;
-				this.tbRecBin.ToolTipText = this.miTrashText;
+				this.setMainToolTips();
 			}
 		}
 
@@ -1623,13 +1634,7 @@ namespace MobiNote
 			this.createMainToolbar();
 
 			if (this.isSensible)
-			{
-				this.tbAdd.ToolTipText = this.miAddNoteText;
-				this.tbChangeCat.ToolTipText = this.miChangeCatText;
-				this.tbDel.ToolTipText = this.miDeleteNoteText;
-				this.tbOpen.ToolTipText = this.miOpenText;
-				this.tbRecBin.ToolTipText = this.miTrashText;
-			}
+				this.setMainToolTips();
 			this.Update();
 			this.Menu = this.mainMenu;
 			this.isShowDeleted = false;
@@ -1657,8 +1662,8 @@ namespace MobiNote
 				rdr = this.currentCommand.ExecuteReader();
 				rdr.Read();
 				Cursor.Current = Cursors.Default;
-				MessageBox.Show("Theme:\t" + this.table.Rows[this.dataGrid.CurrentCell.RowNumber].ItemArray[0].ToString() +
-					"\nText:\t" + rdr.GetString(0));
+				MessageBox.Show((curLang == InterfaceLanguage.RU ? "Тема:\t" : "Theme:\t") + this.table.Rows[this.dataGrid.CurrentCell.RowNumber].ItemArray[0].ToString() +
+					(curLang == InterfaceLanguage.RU ? "\nТекст:\t" : "\nText:\t") + rdr.GetString(0));
 				rdr.Dispose();
 				rdr = null;
 			}
