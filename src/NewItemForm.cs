@@ -419,14 +419,14 @@ namespace MobiNote {
                 // start. For example, "abcdef" with start 2 and length 3 becomes "abf".
                 string newTheme = themeTextBox.Text.Substring(0, themeTextBox.SelectionStart) + themeTextBox.Text.Substring(themeTextBox.SelectionStart + themeTextBox.SelectionLength, themeTextBox.Text.Length - themeTextBox.SelectionStart - themeTextBox.SelectionLength);
                 themeTextBox.Text = newTheme;
-                themeTextBox.SelectionStart = themeStart;
+                themeTextBox.Select(themeStart, 0);
                 return;
             }
             if (fullTextBox.Focused) {
                 int textStart = fullTextBox.SelectionStart;
                 string newText = fullTextBox.Text.Substring(0, fullTextBox.SelectionStart) + fullTextBox.Text.Substring(fullTextBox.SelectionStart + fullTextBox.SelectionLength, fullTextBox.Text.Length - fullTextBox.SelectionStart - fullTextBox.SelectionLength);
                 fullTextBox.Text = newText;
-                fullTextBox.SelectionStart = textStart;
+                fullTextBox.Select(textStart, 0);
             }
         }
 
@@ -493,9 +493,11 @@ namespace MobiNote {
         }
 
         private void startHttp(string uri) {
-            // The matched text is passed as the file to start, with no arguments. A failure is
-            // ignored without a message.
-            ProcessStartInfo startInfo = new ProcessStartInfo(uri, "");
+            // The matched text is passed as the file to start, with no arguments; under Mono, whose
+            // shell execute does not reach the desktop's opener, to xdg-open. A failure is ignored
+            // without a message.
+            ProcessStartInfo startInfo = Environment.OSVersion.Platform == PlatformID.Unix ?
+                new ProcessStartInfo("xdg-open", "\"" + uri + "\"") : new ProcessStartInfo(uri, "");
             try {
                 Process.Start(startInfo);
             } catch (Exception) {
