@@ -26,6 +26,7 @@ namespace MobiNote.Tests
                 Assert.Equal("MN [Work]", form.Text);
                 Assert.Single(table.Rows);
                 Assert.Equal("plan", table.Rows[0][0]);
+                Assert.False(Ui.Get<System.Windows.Forms.MenuItem>(form, "miRoot").MenuItems.Contains(Ui.Get<System.Windows.Forms.MenuItem>(form, "miClose")));
                 Ui.Stop(form);
 
                 using (SQLiteConnection db = new SQLiteConnection("Data Source=" + Ui.DatabasePath))
