@@ -541,6 +541,8 @@ namespace MobiNote
 						TextCol.HeaderText = themeText;
 					}
 					TextCol.MappingName = dc.ColumnName;
+					//	The desktop grid hands a double-click in a cell to the cell's text box
+					TextCol.TextBox.DoubleClick += new EventHandler(this.dataGrid_DoubleClick);
 					if (i == 2)
 					{
 						TextCol.Width = ID_COL_WIDTH;
@@ -1442,6 +1444,8 @@ namespace MobiNote
 			{
 				this.setFont(fd.SelectedFont);
 				this.writeCurFontSettings();
+				//	Mono's DataGrid sizes its rows for the new font only when the list is filled again
+				this.UpdateTable();
 			}
 			fd.Dispose();
 

@@ -82,6 +82,23 @@ namespace MobiNote.Tests
         }
 
         [Fact]
+        public void DoubleClickInTheThemeCell_Opens()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = StartInWork("plan");
+                DataGrid grid = Ui.Get<DataGrid>(form, "dataGrid");
+                TextBox cell = ((DataGridTextBoxColumn)grid.TableStyles[0].GridColumnStyles[0]).TextBox;
+                using (Dialogs dialogs = new Dialogs().Then<NewItemForm>(f => Ui.Tool(f, "tbCancel")))
+                {
+                    Ui.Call(cell, "OnDoubleClick", System.EventArgs.Empty);
+                    Assert.Equal(0, dialogs.Pending);
+                }
+                Ui.Stop(form);
+            });
+        }
+
+        [Fact]
         public void Delete_AsksFirst_AndYesMovesTheNoteToTheTrash()
         {
             Ui.Run(() =>
