@@ -1,4 +1,3 @@
-using System.Data.SQLite;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,17 +5,6 @@ namespace MobiNote.Tests
 {
     public class NoteTests
     {
-        static object Query(string sql)
-        {
-            using (SQLiteConnection db = new SQLiteConnection("Data Source=" + Ui.DatabasePath))
-            {
-                db.Open();
-                SQLiteCommand command = db.CreateCommand();
-                command.CommandText = sql;
-                return command.ExecuteScalar();
-            }
-        }
-
         static MainForm StartInWork(params string[] themes)
         {
             Ui.Fresh("lastCat", "Work");
@@ -49,7 +37,7 @@ namespace MobiNote.Tests
                     Assert.Equal(new[] { "Theme must not be empty" }, dialogs.Messages);
                 }
                 Assert.Equal(new[] { "plan" }, Ui.Themes(form));
-                Assert.Equal("call Ann|Work|x", Query("select fulltext || '|' || category || '|' || pwd from notesTable"));
+                Assert.Equal("call Ann|Work|x", Ui.Query("select fulltext || '|' || category || '|' || pwd from notesTable"));
                 Ui.Stop(form);
             });
         }
@@ -76,7 +64,7 @@ namespace MobiNote.Tests
                     Assert.Equal(0, dialogs.Pending);
                 }
                 Assert.Empty(Ui.Themes(form));
-                Assert.Equal("milk|two bottles|Home", Query("select theme || '|' || fulltext || '|' || category from notesTable"));
+                Assert.Equal("milk|two bottles|Home", Ui.Query("select theme || '|' || fulltext || '|' || category from notesTable"));
                 Ui.Stop(form);
             });
         }
@@ -112,7 +100,7 @@ namespace MobiNote.Tests
                     Assert.Equal(new[] { "Remove 'plan'?", "Remove 'plan'?" }, dialogs.Messages);
                 }
                 Assert.Empty(Ui.Themes(form));
-                Assert.Equal("x", Query("select dead from notesTable"));
+                Assert.Equal("x", Ui.Query("select dead from notesTable"));
                 Ui.Stop(form);
             });
         }
@@ -124,7 +112,7 @@ namespace MobiNote.Tests
             {
                 MainForm form = StartInWork("a", "b", "c");
                 form.saveNewItemAction("home note", "", "Home", false);
-                Query("update notesTable set dead='x'");
+                Ui.Query("update notesTable set dead='x'");
                 Ui.Tool(form, "tbRecBin");
                 Assert.Equal("Trash [Work]", form.Text);
                 Assert.Null(form.Menu);
@@ -140,8 +128,8 @@ namespace MobiNote.Tests
                     Assert.Empty(Ui.Themes(form));
                     Assert.Equal(new[] { "Theme:\ta\nText:\ttext of a", "Clear trash?" }, dialogs.Messages);
                 }
-                Assert.Equal(2L, Query("select count(*) from notesTable"));
-                Assert.Equal(1L, Query("select count(*) from notesTable where category='Home' and dead='x'"));
+                Assert.Equal(2L, Ui.Query("select count(*) from notesTable"));
+                Assert.Equal(1L, Ui.Query("select count(*) from notesTable where category='Home' and dead='x'"));
                 Ui.Tool(form, "tbExitTrash", "trashToolBar");
                 Assert.Equal("MN [Work]", form.Text);
                 Assert.NotNull(form.Menu);
@@ -171,7 +159,7 @@ namespace MobiNote.Tests
             Ui.Run(() =>
             {
                 MainForm form = StartInWork("plan");
-                Query("insert into notesTable (date, theme) values ('2011-07-16', 'loose')");
+                Ui.Query("insert into notesTable (date, theme) values ('2011-07-16', 'loose')");
                 Ui.Click(form, "miWithoutCategory");
                 Assert.Equal(new[] { "loose" }, Ui.Themes(form));
                 Assert.Equal("MN", form.Text);

@@ -1,5 +1,4 @@
 using System.Data;
-using System.Data.SQLite;
 using Xunit;
 
 namespace MobiNote.Tests
@@ -12,14 +11,8 @@ namespace MobiNote.Tests
             Ui.Run(() =>
             {
                 Ui.Fresh("lastCat", "Work");
-                using (SQLiteConnection old = new SQLiteConnection("Data Source=" + Ui.DatabasePath))
-                {
-                    old.Open();
-                    SQLiteCommand command = old.CreateCommand();
-                    command.CommandText = "create table notesTable (id integer primary key autoincrement, date, theme text, fulltext text, category);" +
-                        "insert into notesTable (date, theme, category) values ('2011-07-16', 'plan', 'Work'), ('2011-07-16', 'milk', 'Home')";
-                    command.ExecuteNonQuery();
-                }
+                Ui.Query("create table notesTable (id integer primary key autoincrement, date, theme text, fulltext text, category);" +
+                    "insert into notesTable (date, theme, category) values ('2011-07-16', 'plan', 'Work'), ('2011-07-16', 'milk', 'Home')");
 
                 MainForm form = Ui.Start();
                 DataTable table = Ui.Get<DataTable>(form, "table");
@@ -29,15 +22,8 @@ namespace MobiNote.Tests
                 Assert.False(Ui.Get<System.Windows.Forms.MenuItem>(form, "miRoot").MenuItems.Contains(Ui.Get<System.Windows.Forms.MenuItem>(form, "miClose")));
                 Ui.Stop(form);
 
-                using (SQLiteConnection db = new SQLiteConnection("Data Source=" + Ui.DatabasePath))
-                {
-                    db.Open();
-                    SQLiteCommand command = db.CreateCommand();
-                    command.CommandText = "select count(*) from notesTable where dead is null and pwd is null";
-                    Assert.Equal(2L, command.ExecuteScalar());
-                    command.CommandText = "select count(*) from catTable";
-                    Assert.Equal(0L, command.ExecuteScalar());
-                }
+                Assert.Equal(2L, Ui.Query("select count(*) from notesTable where dead is null and pwd is null"));
+                Assert.Equal(0L, Ui.Query("select count(*) from catTable"));
             });
         }
     }

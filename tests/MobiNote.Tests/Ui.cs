@@ -68,6 +68,18 @@ namespace MobiNote.Tests
                 Registry.SetValue(@"HKEY_CURRENT_USER\" + SettingsKey, (string)nameValuePairs[i], nameValuePairs[i + 1]);
         }
 
+        /// <summary>Runs SQL on the program's database, beside the program's own connection.</summary>
+        public static object Query(string sql)
+        {
+            using (System.Data.SQLite.SQLiteConnection db = new System.Data.SQLite.SQLiteConnection("Data Source=" + DatabasePath))
+            {
+                db.Open();
+                System.Data.SQLite.SQLiteCommand command = db.CreateCommand();
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+        }
+
         public static object Setting(string name)
         {
             return Registry.GetValue(@"HKEY_CURRENT_USER\" + SettingsKey, name, null);
