@@ -122,6 +122,8 @@ namespace MobiNote
 
 		//	Shows if any table has been edited since last index saved
 		private bool hasChanged;
+		//	Shows if the key now released went down in this window
+		private bool pressedDown;
 		//	Shows if platform is WM5 or higher
 		private bool isSensible;
 
@@ -1512,6 +1514,7 @@ namespace MobiNote
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			this.hasChanged = false;
+			this.pressedDown = true;
 			if (this.dataGrid.ContainsFocus && (keyData == Keys.Left || keyData == Keys.Right ||
 				keyData == Keys.Down && this.dataGrid.CurrentRowIndex == this.table.Rows.Count - 1))
 				return true;
@@ -1519,9 +1522,12 @@ namespace MobiNote
 		}
 
 		// Method handles the list's keys. Mono's DataGrid raises no KeyDown, so it is called on the
-		// form's KeyUp, once the grid has moved
+		// form's KeyUp, once the grid has moved; a key that went down in another window is ignored
 		private void dataGrid_KeyDown(object sender, KeyEventArgs e)
 		{
+			if (!this.pressedDown)
+				return;
+			this.pressedDown = false;
 			this.changeCatMode = (this.dataGrid.CurrentRowIndex == this.table.Rows.Count - 1 || this.dataGrid.CurrentRowIndex == 0);
 			this.changeCatMode = this.changeCatMode && !this.hasChanged;
 			if (this.changeCatMode)

@@ -104,7 +104,7 @@ namespace MobiNote.Tests
         }
 
         [Fact]
-        public void PickerKeys_StepWithWrapAround_AndEnterSelects()
+        public void PickerKeys_StepWithWrapAround_AndEnterSelects_WithoutOpeningANoteOnItsRelease()
         {
             Ui.Run(() =>
             {
@@ -112,6 +112,7 @@ namespace MobiNote.Tests
                 MainForm form = Ui.Start();
                 foreach (string category in new[] { "C", "A", "B" })
                     form.AddCategory(category);
+                form.saveNewItemAction("note B", "", "B", false);
                 using (Dialogs dialogs = new Dialogs().Then<SelectCatForm>(f =>
                 {
                     TreeView tree = Ui.Get<TreeView>(f, "catsTreeView");
@@ -122,13 +123,15 @@ namespace MobiNote.Tests
                         path += tree.SelectedNode.Text;
                     }
                     Assert.Equal("ACABACBCAB", path);
-                    Ui.Key(tree, Keys.D5);
+                    Ui.Key(tree, Keys.D5, up: false);
                 }))
                 {
                     Ui.Tool(form, "tbChangeCat");
+                    Ui.Key(Ui.Get<DataGrid>(form, "dataGrid"), Keys.D5, down: false);
                     Assert.Empty(dialogs.Messages);
                 }
                 Assert.Equal("MN [B]", form.Text);
+                Assert.Equal(new[] { "note B" }, Ui.Themes(form));
                 Ui.Stop(form);
             });
         }

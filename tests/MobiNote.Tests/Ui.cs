@@ -134,9 +134,9 @@ namespace MobiNote.Tests
 
         /// <summary>
         /// Presses a key in the control, or in the control inside it that has the focus, through
-        /// the steps the message loop takes with the key's messages.
+        /// the steps the message loop takes with the key's messages; down or up alone if asked.
         /// </summary>
-        public static void Key(Control control, Keys key)
+        public static void Key(Control control, Keys key, bool down = true, bool up = true)
         {
             control.Focus();
             Control target = control;
@@ -145,6 +145,8 @@ namespace MobiNote.Tests
                     target = child;
             foreach (int message in new[] { 0x100, 0x101 })    // WM_KEYDOWN, WM_KEYUP
             {
+                if (message == 0x100 ? !down : !up)
+                    continue;
                 Message m = Message.Create(target.Handle, message, (IntPtr)key, IntPtr.Zero);
                 if (target.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed)
                     Call(target, "WndProc", m);
