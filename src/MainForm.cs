@@ -1062,6 +1062,9 @@ namespace MobiNote
 
 		private void miDeleteNote_Click(object sender, EventArgs e)
 		{
+			if (this.table.Rows.Count == 0 || this.dataGrid.CurrentRowIndex == -1)
+				return;
+
 			if (MessageBox.Show(removeText + this.table.Rows[this.dataGrid.CurrentCell.RowNumber].ItemArray[0].ToString() + "'?",
 				appTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
@@ -1763,7 +1766,8 @@ namespace MobiNote
 				{
 					CreateCommand();
 					this.currentCommand.Parameters.Clear();
-					this.currentCommand.CommandText = "delete from notesTable where dead='x' and category=@catVal";
+					this.currentCommand.CommandText = "delete from notesTable where dead='x' and (category=" +
+						(this.withoutCats ? "'' or category is null" : "@catVal") + ")";
 					this.currentCommand.Parameters.Add(new SQLiteParameter("@catVal"));
 					this.currentCommand.Parameters["@catVal"].Value = this.curCategory;
 					this.currentCommand.ExecuteNonQuery();

@@ -87,7 +87,7 @@ namespace MobiNote.Tests
         }
 
         [Fact]
-        public void Delete_AsksFirst_AndYesMovesTheNoteToTheTrash()
+        public void Delete_AsksFirst_YesMovesTheNoteToTheTrash_AndAnEmptyListHasNothingToDelete()
         {
             Ui.Run(() =>
             {
@@ -96,6 +96,7 @@ namespace MobiNote.Tests
                 {
                     Ui.Tool(form, "tbDel");
                     Assert.Equal(new[] { "plan" }, Ui.Themes(form));
+                    Ui.Tool(form, "tbDel");
                     Ui.Tool(form, "tbDel");
                     Assert.Equal(new[] { "Remove 'plan'?", "Remove 'plan'?" }, dialogs.Messages);
                 }
@@ -154,15 +155,22 @@ namespace MobiNote.Tests
         }
 
         [Fact]
-        public void NotesWithoutCategory_AreListed()
+        public void NotesWithoutCategory_AreListed_AndClearAllEmptiesTheirTrashOnly()
         {
             Ui.Run(() =>
             {
                 MainForm form = StartInWork("plan");
                 Ui.Query("insert into notesTable (date, theme) values ('2011-07-16', 'loose')");
+                Ui.Query("insert into notesTable (date, theme, category, dead) values ('2011-07-16', 'loose bin', null, 'x'), ('2011-07-16', 'work bin', 'Work', 'x')");
                 Ui.Click(form, "miWithoutCategory");
                 Assert.Equal(new[] { "loose" }, Ui.Themes(form));
                 Assert.Equal("MN", form.Text);
+                Ui.Tool(form, "tbRecBin");
+                Assert.Equal(new[] { "loose bin" }, Ui.Themes(form));
+                using (new Dialogs().Answer(DialogResult.Yes))
+                    Ui.Tool(form, "tbClear", "trashToolBar");
+                Assert.Empty(Ui.Themes(form));
+                Assert.Equal("work bin", Ui.Query("select group_concat(theme) from notesTable where dead='x'"));
                 Ui.Stop(form);
             });
         }
