@@ -207,7 +207,7 @@ namespace MobiNote
 		public string MD5Hash(string inputString)
 		{
 			MD5CryptoServiceProvider mdEngine = new MD5CryptoServiceProvider();
-			ASCIIEncoding ae = new ASCIIEncoding();
+			UTF8Encoding ae = new UTF8Encoding();
 			byte[] dataToHash = ae.GetBytes(inputString);
 			byte[] hashvalue = mdEngine.ComputeHash(dataToHash);
 
@@ -1147,7 +1147,7 @@ namespace MobiNote
 
 		private void miSetNewPassword_Click(object sender, EventArgs e)
 		{
-			if (!this.miNeedPassword.Checked) //  For fake checkbox state switching
+			if (this.existingHash != "") //  The current password is asked before it is replaced
 			{
 				var oldPasswordBox = new InputBox(curLang == InterfaceLanguage.RU ? "Пароль" : "Password",
 					curLang == InterfaceLanguage.RU ? "Текущий пароль" : "Current password:", curLang, this.Font);
@@ -1160,6 +1160,8 @@ namespace MobiNote
 					passwdForm.ShowDialog();
 					passwdForm.Dispose();
 				}
+				else
+					this.cancelPassword();
 				oldPasswordBox.Dispose();
 				this.BringToFront();
 				this.Activate();

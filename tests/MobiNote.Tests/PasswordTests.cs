@@ -6,6 +6,7 @@ namespace MobiNote.Tests
     public class PasswordTests
     {
         const string AbcHash = "900150983cd24fb0d6963f7d28e17f72";
+        const string CyrillicHash = "e242f36f4f95f12966da8fa2efd59992";    // "пароль" in UTF-8
 
         [Fact]
         public void NewPassword_IsStoredAsItsMD5Hash_AndTurnsProtectionOn()
@@ -68,16 +69,46 @@ namespace MobiNote.Tests
         }
 
         [Fact]
-        public void AtStart_AWrongPasswordIsRefused_AndTheRightOneOpens()
+        public void WithAPasswordSet_TurningProtectionOnOrSettingANewOne_AsksForTheCurrentOneFirst()
         {
             Ui.Run(() =>
             {
-                Ui.Fresh("needPassword", "Y", "existingHash", AbcHash, "lastCat", "Work");
+                Ui.Fresh("existingHash", AbcHash);
+                MainForm form = Ui.Start();
+                using (Dialogs dialogs = new Dialogs().Then<InputBox>(f => Ui.Click(f, "miCancel")))
+                {
+                    Ui.Click(form, "miNeedPassword");
+                    Assert.Equal(0, dialogs.Pending);
+                }
+                Assert.False(Ui.Get<MenuItem>(form, "miNeedPassword").Checked);
+                Assert.Null(Ui.Setting("needPassword"));
+                using (new Dialogs()
+                    .Then<InputBox>(f => { Ui.Type(f, "whatTextBox", "abc"); Ui.Click(f, "miOK"); })
+                    .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "abc"); Ui.Click(f, "miOK"); }))
+                    Ui.Click(form, "miNeedPassword");
+                Assert.Equal("Y", Ui.Setting("needPassword"));
+                using (Dialogs dialogs = new Dialogs().Then<InputBox>(f => { Ui.Type(f, "whatTextBox", "wrong"); Ui.Click(f, "miOK"); }))
+                {
+                    Ui.Click(form, "miSetNewPassword");
+                    Assert.Equal(0, dialogs.Pending);
+                    Assert.Empty(dialogs.Messages);
+                }
+                Assert.Equal(AbcHash, Ui.Setting("existingHash"));
+                Ui.Stop(form);
+            });
+        }
+
+        [Fact]
+        public void AtStart_AWrongPasswordOfOtherLettersIsRefused_AndTheRightOneOpens()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Fresh("needPassword", "Y", "existingHash", CyrillicHash, "lastCat", "Work");
                 MainForm form;
                 using (Dialogs dialogs = new Dialogs()
-                    .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "abd"); Ui.Click(f, "miOK"); })
+                    .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "секрет"); Ui.Click(f, "miOK"); })
                     .Answer()
-                    .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "abc"); Ui.Click(f, "miOK"); }))
+                    .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "пароль"); Ui.Click(f, "miOK"); }))
                 {
                     form = Ui.Start();
                     Assert.Equal(new[] { "Wrong password" }, dialogs.Messages);
