@@ -929,6 +929,7 @@ namespace MobiNote
 						notePasswdBox.Dispose();
 						throw new Exception(curLang == InterfaceLanguage.RU ? "Неверный пароль" : "Wrong password");
 					}
+					notePasswdBox.Dispose();
 				}
 
 				if (this.editItemForm != null)
