@@ -1153,8 +1153,7 @@ namespace MobiNote
 				var oldPasswordBox = new InputBox(curLang == InterfaceLanguage.RU ? "Пароль" : "Password",
 					curLang == InterfaceLanguage.RU ? "Текущий пароль" : "Current password:", curLang, this.Font);
 				oldPasswordBox.MaskField();
-				if (this.existingHash == "" ||
-					oldPasswordBox.ShowDialog() == DialogResult.OK &&
+				if (oldPasswordBox.ShowDialog() == DialogResult.OK &&
 					this.MD5Hash(oldPasswordBox.WhatToSearch) == this.existingHash)
 				{
 					var passwdForm = new PasswordForm(this, string.Empty, PasswordForm.FormMode.setPass, curLang);
