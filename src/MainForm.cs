@@ -7,7 +7,7 @@ using System.Data;
 using System.Drawing;
 using OpenNETCF.Phone.OS;
 using System.Runtime.InteropServices;
-using ObveTec.Crypto;
+using System.Security.Cryptography;
 using System.Text;
 using Microsoft.Win32;
 using System.Reflection;
@@ -206,7 +206,7 @@ namespace MobiNote
 
 		public string MD5Hash(string inputString)
 		{
-			MD5CryptoServiceProvider mdEngine = new MD5CryptoServiceProvider();
+			MD5 mdEngine = MD5.Create();
 			UTF8Encoding ae = new UTF8Encoding();
 			byte[] dataToHash = ae.GetBytes(inputString);
 			byte[] hashvalue = mdEngine.ComputeHash(dataToHash);
