@@ -207,8 +207,8 @@ namespace MobiNote
 		public string MD5Hash(string inputString)
 		{
 			MD5 mdEngine = MD5.Create();
-			UTF8Encoding ae = new UTF8Encoding();
-			byte[] dataToHash = ae.GetBytes(inputString);
+			UTF8Encoding encoding = new UTF8Encoding();
+			byte[] dataToHash = encoding.GetBytes(inputString);
 			byte[] hashvalue = mdEngine.ComputeHash(dataToHash);
 
 			string hashedValue = null;
