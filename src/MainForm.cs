@@ -1528,7 +1528,7 @@ namespace MobiNote
 
 		// Method handles the list's keys. Mono's DataGrid raises no KeyDown, so it is called on the
 		// form's KeyUp, once the grid has moved; a key that went down in another window is ignored
-		private void dataGrid_KeyDown(object sender, KeyEventArgs e)
+		private void MainForm_KeyUp(object sender, KeyEventArgs e)
 		{
 			if (!this.pressedDown)
 				return;
@@ -2291,7 +2291,7 @@ namespace MobiNote
 			this.dataGrid.TabIndex = 1;
 			this.dataGrid.DoubleClick += new System.EventHandler(this.dataGrid_DoubleClick);
 			this.dataGrid.CurrentCellChanged += new System.EventHandler(this.dataGrid_CurrentCellChanged);
-			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.dataGrid_KeyDown);
+			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.MainForm_KeyUp);
 			// 
 			// lockTimer
 			// 
