@@ -368,14 +368,12 @@ namespace MobiNote {
         private void miPaste_Click(object sender, EventArgs e) {
             string clipText = Clipboard.GetDataObject().GetData(DataFormats.Text).ToString();
             if (themeTextBox.Focused) {
-                string themeText = themeTextBox.Text;
                 // The clipboard text goes after the selection, and the selected text is kept.
-                themeTextBox.Text = themeText.Insert(themeTextBox.SelectionStart + themeTextBox.SelectionLength, clipText);
+                themeTextBox.Text = themeTextBox.Text.Insert(themeTextBox.SelectionStart + themeTextBox.SelectionLength, clipText);
                 return;
             }
             if (fullTextBox.Focused) {
-                string noteText = fullTextBox.Text;
-                fullTextBox.Text = noteText.Insert(fullTextBox.SelectionStart + fullTextBox.SelectionLength, clipText);
+                fullTextBox.Text = fullTextBox.Text.Insert(fullTextBox.SelectionStart + fullTextBox.SelectionLength, clipText);
             }
         }
 
@@ -417,15 +415,13 @@ namespace MobiNote {
                 int themeStart = themeTextBox.SelectionStart;
                 // The box keeps the text around the selection and puts the caret back at its
                 // start. For example, "abcdef" with start 2 and length 3 becomes "abf".
-                string newTheme = themeTextBox.Text.Substring(0, themeTextBox.SelectionStart) + themeTextBox.Text.Substring(themeTextBox.SelectionStart + themeTextBox.SelectionLength, themeTextBox.Text.Length - themeTextBox.SelectionStart - themeTextBox.SelectionLength);
-                themeTextBox.Text = newTheme;
+                themeTextBox.Text = themeTextBox.Text.Substring(0, themeTextBox.SelectionStart) + themeTextBox.Text.Substring(themeTextBox.SelectionStart + themeTextBox.SelectionLength, themeTextBox.Text.Length - themeTextBox.SelectionStart - themeTextBox.SelectionLength);
                 themeTextBox.Select(themeStart, 0);
                 return;
             }
             if (fullTextBox.Focused) {
                 int textStart = fullTextBox.SelectionStart;
-                string newText = fullTextBox.Text.Substring(0, fullTextBox.SelectionStart) + fullTextBox.Text.Substring(fullTextBox.SelectionStart + fullTextBox.SelectionLength, fullTextBox.Text.Length - fullTextBox.SelectionStart - fullTextBox.SelectionLength);
-                fullTextBox.Text = newText;
+                fullTextBox.Text = fullTextBox.Text.Substring(0, fullTextBox.SelectionStart) + fullTextBox.Text.Substring(fullTextBox.SelectionStart + fullTextBox.SelectionLength, fullTextBox.Text.Length - fullTextBox.SelectionStart - fullTextBox.SelectionLength);
                 fullTextBox.Select(textStart, 0);
             }
         }
@@ -505,8 +501,7 @@ namespace MobiNote {
         }
 
         private void miOpenUrl_Click(object sender, EventArgs e) {
-            string url = GetWord(fullTextBox, urlMask);
-            startHttp(url);
+            startHttp(GetWord(fullTextBox, urlMask));
         }
     }
 }
