@@ -157,7 +157,7 @@ namespace MobiNote
                 string hash = parental.MD5Hash(passwordTextBox.Text);
                 if (curMode == FormMode.getPass)
                 {
-                    if (tryCount <= NUMBER_OF_TRIES)
+                    if (tryCount < NUMBER_OF_TRIES || existingHash == hash)
                     {
                         if (existingHash == hash)
                         {

@@ -99,7 +99,7 @@ namespace MobiNote.Tests
         }
 
         [Fact]
-        public void AtStart_AWrongPasswordOfOtherLettersIsRefused_AndTheRightOneOpens()
+        public void AtStart_AWrongPasswordOfOtherLettersIsRefused_AndTheRightOneOpensOnTheLastTry()
         {
             Ui.Run(() =>
             {
@@ -108,10 +108,12 @@ namespace MobiNote.Tests
                 using (Dialogs dialogs = new Dialogs()
                     .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "секрет"); Ui.Click(f, "miOK"); })
                     .Answer()
+                    .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "секрет"); Ui.Click(f, "miOK"); })
+                    .Answer()
                     .Then<PasswordForm>(f => { Ui.Type(f, "passwordTextBox", "пароль"); Ui.Click(f, "miOK"); }))
                 {
                     form = Ui.Start();
-                    Assert.Equal(new[] { "Wrong password" }, dialogs.Messages);
+                    Assert.Equal(new[] { "Wrong password", "Wrong password" }, dialogs.Messages);
                 }
                 Assert.Equal("MN [Work]", form.Text);
                 Assert.True(Ui.Get<MenuItem>(form, "miNeedPassword").Checked);
